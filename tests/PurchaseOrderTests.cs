@@ -10,7 +10,7 @@ namespace Tests
 	public class PurchaseOrderTests
 	{
 		[Fact]
-		public void SaveToWritesTheOrderWithARowPerPositiveQuantity()
+		public void SaveToWritesTheOrderWithARowPerPositiveQuantityAndTheTotal()
 		{
 			string tmpFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".rtf");
 			bool tmpSaved = new PurchaseOrderRtf().SaveTo("Acme", "John", "Doe", "1 Main St", "", "Springfield",
@@ -23,6 +23,8 @@ namespace Tests
 			Assert.Contains("11276", tmpDoc);
 			Assert.DoesNotContain("10924", tmpDoc);
 			Assert.DoesNotContain("19568", tmpDoc);
+			Assert.Contains("1180", tmpDoc);
+			Assert.Contains("1279", tmpDoc);
 		}
 	}
 }

@@ -1209,7 +1209,9 @@ namespace MyLittleWriter
 			tmpHTML = Regex.Replace(tmpHTML, @"&reg;", customVar8, RegexOptions.IgnoreCase);
 			tmpHTML = Regex.Replace(tmpHTML, @"&amp;", customVar9, RegexOptions.IgnoreCase);
 			tmpHTML = Regex.Replace(tmpHTML, @"&quot;", customVar10, RegexOptions.IgnoreCase);
-			Regex htmlManager = new Regex(@"((.*?)(<(b|/b|strong|/strong|i|/i|em|/em|u|/u|ins|/ins|strike|/strike|del|/del|s|/s|caps|/caps|allcaps|/allcaps|smallcaps|/smallcaps|font color=black|/font|font color=green|/font green|font color=blue|/font blue|font color=red|/font red|left|center|right|justify|newpage|ul|/ul|ol|/ol|li|/li)>))*", RegexOptions.IgnoreCase);
+			string tmpTags = @"(b|/b|strong|/strong|i|/i|em|/em|u|/u|ins|/ins|strike|/strike|del|/del|s|/s|caps|/caps|allcaps|/allcaps|smallcaps|/smallcaps|font color=black|/font|font color=green|/font green|font color=blue|/font blue|font color=red|/font red|left|center|right|justify|newpage|ul|/ul|ol|/ol|li|/li)";
+			// Each match is one known tag and the text after it, up to the next known tag or the end.
+			Regex htmlManager = new Regex(@"(<" + tmpTags + @">)(.*?)(?=<" + tmpTags + @">|$)", RegexOptions.IgnoreCase);
 			MatchCollection tmpHTMLC = htmlManager.Matches(tmpHTML);
 			string tmpS;
 			if (tmpHTMLC.Count > 0 && tmpHTMLC[0].Groups[0].Index > 0)
@@ -1230,10 +1232,10 @@ namespace MyLittleWriter
 				switch(tmpIdx == null ? -1 : (int)tmpIdx)
 				{
 					case 0: 
-						spanText = spanText + @"\line ";
+						SetFontProp("bold", true);
 						break;
 					case 1: 
-						spanText = spanText + @"";
+						SetFontProp("bold", false);
 						break;
 					case 2: 
 						SetFontProp("bold", true);
@@ -1242,88 +1244,88 @@ namespace MyLittleWriter
 						SetFontProp("bold", false);
 						break;
 					case 4: 
-						SetFontProp("bold", true);
-						break;
-					case 5: 
-						SetFontProp("bold", false);
-						break;
-					case 6: 
-						SetFontProp("strike", true);
-						break;
-					case 7: 
-						SetFontProp("strike", false);
-						break;
-					case 8: 
-						SetFontProp("strike", true);
-						break;
-					case 9: 
-						SetFontProp("strike", false);
-						break;
-					case 10: 
-						SetFontProp("allcaps", true);
-						break;
-					case 11: 
-						SetFontProp("allcaps", false);
-						break;
-					case 12: 
-						SetFontProp("smallcaps", true);
-						break;
-					case 13: 
-						SetFontProp("smallcaps", false);
-						break;
-					case 14: 
-						SetFontProp("subscript", true);
-						break;
-					case 15: 
-						SetFontProp("subscript", false);
-						break;
-					case 16: 
-						SetFontProp("superscript", true);
-						break;
-					case 17: 
-						SetFontProp("superscript", false);
-						break;
-					case 18: 
-						SetFontProp("outline", true);
-						break;
-					case 19: 
-						SetFontProp("outline", false);
-						break;
-					case 20: 
-						SetFontProp("shadow", true);
-						break;
-					case 21: 
-						SetFontProp("shadow", false);
-						break;
-					case 22: 
-						SetFontProp("shadow", true);
-						break;
-					case 23: 
-						SetFontProp("shadow", false);
-						break;
-					case 24: 
-						SetFontProp("underline", true);
-						break;
-					case 25: 
-						SetFontProp("underline", false);
-						break;
-					case 26: 
-						SetFontProp("doublestrike", true);
-						break;
-					case 27: 
-						SetFontProp("doublestrike", false);
-						break;
-					case 28: 
-						SetFontProp("imprint", true);
-						break;
-					case 29: 
-						SetFontProp("imprint", false);
-						break;
-					case 30: 
 						SetFontProp("italic", true);
 						break;
-					case 31: 
+					case 5: 
 						SetFontProp("italic", false);
+						break;
+					case 6: 
+						SetFontProp("italic", true);
+						break;
+					case 7: 
+						SetFontProp("italic", false);
+						break;
+					case 8: 
+						SetFontProp("underline", true);
+						break;
+					case 9: 
+						SetFontProp("underline", false);
+						break;
+					case 10: 
+						SetFontProp("underline", true);
+						break;
+					case 11: 
+						SetFontProp("underline", false);
+						break;
+					case 12: 
+						SetFontProp("strike", true);
+						break;
+					case 13: 
+						SetFontProp("strike", false);
+						break;
+					case 14: 
+						SetFontProp("strike", true);
+						break;
+					case 15: 
+						SetFontProp("strike", false);
+						break;
+					case 16: 
+						SetFontProp("strike", true);
+						break;
+					case 17: 
+						SetFontProp("strike", false);
+						break;
+					case 18: 
+						SetFontProp("allcaps", true);
+						break;
+					case 19: 
+						SetFontProp("allcaps", false);
+						break;
+					case 20: 
+						SetFontProp("allcaps", true);
+						break;
+					case 21: 
+						SetFontProp("allcaps", false);
+						break;
+					case 22: 
+						SetFontProp("smallcaps", true);
+						break;
+					case 23: 
+						SetFontProp("smallcaps", false);
+						break;
+					case 24: 
+						SetFontProp("color", new Color(0, 0, 0));
+						break;
+					case 25: 
+						SetFontProp("color", new Color(0, 0, 0));
+						break;
+					case 26: 
+						SetFontProp("color", new Color(0, 128, 0));
+						break;
+					case 27: 
+						SetFontProp("color", new Color(0, 0, 0));
+						break;
+					case 28: 
+						SetFontProp("color", new Color(0, 0, 255));
+						break;
+					case 29: 
+						SetFontProp("color", new Color(0, 0, 0));
+						break;
+					case 30: 
+						SetFontProp("color", new Color(255, 0, 0));
+						break;
+					case 31: 
+						SetFontProp("color", new Color(0, 0, 0));
 						break;
 					case 32: 
 						SetAlignment("left");
