@@ -959,7 +959,8 @@ namespace MyLittleWriter
 					e.Number = -11;
 					return e.Number;
 			}
-			appendText(tmpProp, tmpVal, pOn);
+			// tmpVal "0" is the " off" name; the pattern removes the property's earlier setting.
+			appendText(tmpProp, Regex.Escape(tmpProp) + @" ", pOn && tmpVal == @"1");
 			return 1;
 		}
 
@@ -977,7 +978,7 @@ namespace MyLittleWriter
 			switch(pProp.ToLower())
 			{
 				// The size is doubled into half-points for \fs. For example, 12 gives \fs24.
-				case "fontsize": tmpProp = @"\fs" + (pSize * 2); tmpVal = @"1";
+				case "fontsize": tmpProp = @"\fs" + (pSize * 2); tmpVal = @"\\fs\d+ ";
 					break;
 				default:
 					e.Number = -11;
@@ -990,7 +991,7 @@ namespace MyLittleWriter
 		/// <summary>
 		/// Set the current status of various font characteristics for styling text.
 		/// </summary>
-		/// <param name="pProp">The characteristic be set on the current properties. Options: font.</param>
+		/// <param name="pProp">The characteristic be set on the current properties. Options: font, fontname.</param>
 		/// <param name="pValue">The string to set the characteristic to.</param>
 		/// <returns>A negative error number on failure.</returns>
 		public int SetFontProp(string pProp, string pValue)
@@ -1001,8 +1002,9 @@ namespace MyLittleWriter
 			switch(pProp.ToLower())
 			{
 				case "font": 
+				case "fontname": 
 					int tmpInt = storeFonts(pValue);
-					tmpProp = @"\f" + tmpInt; tmpVal = @""; 
+					tmpProp = @"\f" + tmpInt; tmpVal = @"\\f\d+ "; 
 					break;
 				default:
 					e.Number = -11;
@@ -1015,7 +1017,7 @@ namespace MyLittleWriter
 		/// <summary>
 		/// Set the current status of various font characteristics for styling text.
 		/// </summary>
-		/// <param name="pProp">The characteristic be set on the current properties. Options: color, highlight.</param>
+		/// <param name="pProp">The characteristic be set on the current properties. Options: color, fontcolor, highlight.</param>
 		/// <param name="pColor">The color to set the characteristic to.</param>
 		/// <returns>A negative error number on failure.</returns>
 		public int SetFontProp(string pProp, Color pColor)
@@ -1026,14 +1028,15 @@ namespace MyLittleWriter
 			switch(pProp.ToLower())
 			{
 				case "color": 
+				case "fontcolor": 
 					int tmpInt = storeColors(pColor); 
 					// Colour indices come from storeColors, so they start at 1, and \cf0 stays the
 					// automatic colour.
-					tmpProp = @"\cf" + tmpInt; tmpVal = @"cf0"; 
+					tmpProp = @"\cf" + tmpInt; tmpVal = @"\\cf\d+ "; 
 					break;
 				case "highlight": 
 					int tmpInt2 = storeColors(pColor); 
-					tmpProp = @"\highlight" + tmpInt2; tmpVal = @"highlight0"; 
+					tmpProp = @"\highlight" + tmpInt2; tmpVal = @"\\highlight\d+ "; 
 					break;
 				default:
 					e.Number = -11;
