@@ -31,5 +31,20 @@ namespace Tests
 			Assert.Equal(-11, tmpRtf.SetFontProp("face", "Arial"));
 			Assert.Equal(-11, tmpRtf.SetFontProp("background", new Color(0, 0, 0)));
 		}
+
+		[Fact]
+		public void EachFontAndColourHasItsEntryAtTheNumberTheTextUses()
+		{
+			RtfFile tmpRtf = new RtfFile();
+			tmpRtf.SetFontProp("font", "Arial");
+			tmpRtf.SetFontProp("color", new Color(0, 0, 0));
+			tmpRtf.AddText("1");
+			tmpRtf.SetFontProp("color", new Color(255, 255, 255));
+			tmpRtf.AddText("2");
+			string tmpDoc = tmpRtf.CreateRtfDocument();
+
+			Assert.Contains(@"{\fonttbl{\f0\fswiss arial;}}{\colortbl;\red0\green0\blue0;\red255\green255\blue255;}", tmpDoc);
+			Assert.EndsWith(@"{\f0 \cf1 1}{\f0 \cf2 2}}", tmpDoc);
+		}
 	}
 }

@@ -428,7 +428,7 @@ namespace MyLittleWriter
 				// The loop index is the font number, so the order of the table must match the
 				// order used by storeFonts. Every font is declared as the swiss family whatever
 				// its name.
-				tmpFont = tmpFont + @"{\f" + i + @"\fswiss;" + fonts[i].ToString() + @";}";
+				tmpFont = tmpFont + @"{\f" + i + @"\fswiss " + fonts[i].ToString() + @";}";
 			}
 			return tmpFont = tmpFont + @"}";
 		}
@@ -467,14 +467,14 @@ namespace MyLittleWriter
 		private string generateColorTable()
 		{
 			Color tmpColor;
-			string tmpColors = @"{\colortbl";
+			string tmpColors = @"{\colortbl;";
 			for (int i=0; i < colors.Count; i++)
 			{
 				tmpColor = (Color)colors[i];
-				// The ";" before each entry leaves an empty first entry, which is colour 0
+				// The ";" after \colortbl leaves an empty first entry, which is colour 0
 				// (automatic). This is what makes the +1 offset in storeColors line up. For
 				// example, one red colour gives {\colortbl;\red255\green0\blue0;}.
-				tmpColors = tmpColors + @";\red" + tmpColor.Red
+				tmpColors = tmpColors + @"\red" + tmpColor.Red
 					+ @"\green" + tmpColor.Green
 					+ @"\blue" + tmpColor.Blue + @";";
 			}
