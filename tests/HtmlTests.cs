@@ -1,3 +1,4 @@
+using System.IO;
 using MyLittleWriter;
 using Xunit;
 
@@ -51,6 +52,35 @@ namespace Tests
 			tmpText.AddText("x");
 			tmpText.SetFontProp("color", new Color(0, 0, 0));
 			tmpText.AddText("y");
+
+			Assert.Equal(tmpText.CreateRtfDocument(), tmpHtml.CreateRtfDocument());
+		}
+
+		[Fact]
+		public void AddHtmlFileReadsTheFileAndCustomVarsReplaceTheirTags()
+		{
+			RtfFile tmpHtml = new RtfFile();
+			Assert.Equal(-20, tmpHtml.AddHtmlFile(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())));
+			Assert.Equal(-20, tmpHtml.ErrorNumber);
+			tmpHtml.CustomVar1 = "a";
+			tmpHtml.CustomVar2 = "b";
+			tmpHtml.CustomVar3 = "c";
+			tmpHtml.CustomVar4 = "d";
+			tmpHtml.CustomVar5 = "e";
+			tmpHtml.CustomVar6 = "f";
+			tmpHtml.CustomVar7 = "g";
+			tmpHtml.CustomVar8 = "h";
+			tmpHtml.CustomVar9 = "i";
+			tmpHtml.CustomVar10 = "j";
+			string tmpFile = Path.GetTempFileName();
+			File.WriteAllText(tmpFile, "1<BR>2<br />3<br/>4&nbsp;5&gt;6&lt;7&copy;8&reg;9&amp;0&quot;<b>x");
+			Assert.Equal(1, tmpHtml.AddHtmlFile(tmpFile));
+			File.Delete(tmpFile);
+
+			RtfFile tmpText = new RtfFile();
+			tmpText.AddText("1a2b3c4d5e6f7g8h9i0j");
+			tmpText.SetFontProp("bold", true);
+			tmpText.AddText("x");
 
 			Assert.Equal(tmpText.CreateRtfDocument(), tmpHtml.CreateRtfDocument());
 		}

@@ -2312,14 +2312,14 @@ namespace MyLittleWriter
 			// Opening a header closes any open footer first, and the same is done the other way
 			// round in OpenFooter. This means only one of them is ever open. Pending body text is
 			// flushed so it stays outside the header.
+			if (ftrOpen)
+			{
+				CloseFooter();
+			}
 			if (spanText != @"")
 			{
 				body = body + @"{" + spanProps + spanText + @"}";
 				spanText = @"";
-			}
-			if (ftrOpen)
-			{
-				CloseFooter();
 			}
 			hdrOpen = true;
 			// \headerf applies only to the first page of a section. The two braces opened here are
@@ -2359,14 +2359,14 @@ namespace MyLittleWriter
 		/// <param name="pFirstPageOnly">If true, this footer will be used on the first page of any new section with this option set to true.</param>
 		public void OpenFooter(bool pFirstPageOnly)
 		{
+			if (hdrOpen)
+			{
+				CloseHeader();
+			}
 			if (spanText != @"")
 			{
 				body = body + @"{" + spanProps + spanText + @"}";
 				spanText = @"";
-			}
-			if (hdrOpen)
-			{
-				CloseHeader();
 			}
 			ftrOpen = true;
 			ftr = pFirstPageOnly ? @"{\footerf{" : @"{\footer{";
