@@ -45,6 +45,7 @@ namespace Tests
 			Assert.Contains(@"{\list\listtemplateid2\listhybrid{\listlevel\levelnfc23\levelstartat1", tmpDoc);
 			Assert.Contains(@"{\list\listtemplateid3\listhybrid{\listlevel\levelstartat3\leveljc0", tmpDoc);
 			Assert.Contains(@"{\list\listtemplateid4\listhybrid{\listlevel\levelstartat1\levelnfc4", tmpDoc);
+			Assert.Contains(@"\levelnfc3\leveljc0\levelfollow0{\leveltext\'02\'01.;}", tmpDoc);
 			Assert.Contains(@"{\listoverride\listid4\listoverridecount0\ls4}}", tmpDoc);
 			Assert.Contains(@"\li6480\lin6480\aspalpha\aspnum\faauto\ls1\ilvl8\sb0\sa0{}"
 				+ @"\li1440\lin1440\aspalpha\aspnum\faauto\ls2\ilvl1\sb20\sa40{}", tmpDoc);
@@ -70,6 +71,23 @@ namespace Tests
 			Assert.Contains(@"300!!10##20@@30&&40\cellx2000\clbrdrl\brdrdb\brdrw10\clvertalt\clshdrawnil\clcbpat1\cellx5000", tmpDoc);
 			Assert.Contains(@"\cellx1000", tmpDoc);
 			Assert.DoesNotContain(@"\cellx6000", tmpDoc);
+		}
+
+		[Fact]
+		public void CenteredAlignsAsCenter()
+		{
+			string[] tmpDocs = new string[2];
+			string[] tmpAligns = {"center", "centered"};
+			for (int i = 0; i < 2; i++)
+			{
+				RtfFile tmpRtf = new RtfFile();
+				tmpRtf.OpenTable(tmpAligns[i]);
+				tmpRtf.NewRow();
+				tmpRtf.NewCell(1000, tmpAligns[i]);
+				tmpRtf.CloseTable();
+				tmpDocs[i] = tmpRtf.CreateRtfDocument();
+			}
+			Assert.Equal(tmpDocs[0], tmpDocs[1]);
 		}
 
 		[Fact]

@@ -55,21 +55,22 @@ namespace Tests
 			tmpRtf.SetLineSpacing(240, true);
 			tmpRtf.SetLineSpacing(300);
 			string tmpDoc = tmpRtf.CreateRtfDocument();
-			Assert.Contains("sl-240", tmpDoc);
-			Assert.EndsWith("sl300}", tmpDoc);
+			Assert.EndsWith(@"\sl-240\sl300}", tmpDoc);
 		}
 
 		[Fact]
 		public void SectionsAndColumns()
 		{
 			RtfFile tmpRtf = new RtfFile();
-			tmpRtf.NewSection(true, true);
+			tmpRtf.Landscape = true;
+			tmpRtf.NewSection(true);
+			tmpRtf.NewSection(false, false);
 			tmpRtf.NewSection();
+			tmpRtf.Column(2, true);
 			tmpRtf.Column(2, false, true, 360);
-			string tmpDoc = tmpRtf.CreateRtfDocument();
 
-			Assert.Contains(@"\sect\sectd\lndscpsxn16840\pghsxn11907\sect\pgwsxn11907\pghsxn16840\sect", tmpDoc);
-			Assert.EndsWith(@"\cols2\colsx360\linebetcol}", tmpDoc);
+			Assert.EndsWith(@"\sect\sectd\pgnrestart\lndscpsxn\pgwsxn16840\pghsxn11907\sect\pgwsxn11907\pghsxn16840"
+				+ @"\sect\lndscpsxn\pgwsxn16840\pghsxn11907\sect\sbkpage\cols2\colsx720\sect\sbknone\cols2\colsx360\linebetcol}", tmpRtf.CreateRtfDocument());
 		}
 
 		[Fact]

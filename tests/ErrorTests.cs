@@ -35,7 +35,7 @@ namespace Tests
 			RtfFile tmpRtf = new RtfFile();
 			Assert.Equal(-30, tmpRtf.SaveToFile(tmpFile));
 			Assert.Equal(-30, tmpRtf.ErrorNumber);
-			Assert.Equal("The file could not be saved." + @"\n" + tmpMessage + @"\n", tmpRtf.ErrorDescription);
+			Assert.Equal("The file could not be saved.\n" + tmpMessage + "\n", tmpRtf.ErrorDescription);
 		}
 	}
 }

@@ -632,11 +632,11 @@ namespace MyLittleWriter
 							} else {
 								switch(lvl % 3)
 								{
-									case 0: tmpStyle = tmpStyle + @"{\listlevel\levelstartat1\levelnfc4\leveljc0\levelfollow0{\leveltext\'02\'00.;}{\levelnumbers\'01;}";
+									case 0: tmpStyle = tmpStyle + @"{\listlevel\levelstartat1\levelnfc4\leveljc0\levelfollow0{\leveltext\'02\'" + formatNumber(lvl, 2) + @".;}{\levelnumbers\'01;}";
 										break;
-									case 1: tmpStyle = tmpStyle + @"{\listlevel\levelstartat1\levelnfc3\leveljc0\levelfollow0{\leveltext\'02\'00.;}{\levelnumbers\'01;}";
+									case 1: tmpStyle = tmpStyle + @"{\listlevel\levelstartat1\levelnfc3\leveljc0\levelfollow0{\leveltext\'02\'" + formatNumber(lvl, 2) + @".;}{\levelnumbers\'01;}";
 										break;
-									case 2: tmpStyle = tmpStyle + @"{\listlevel\levelstartat1\levelnfc2\leveljc0\levelfollow0{\leveltext\'02\'00.;}{\levelnumbers\'01;}";
+									case 2: tmpStyle = tmpStyle + @"{\listlevel\levelstartat1\levelnfc2\leveljc0\levelfollow0{\leveltext\'02\'" + formatNumber(lvl, 2) + @".;}{\levelnumbers\'01;}";
 										break;
 								}
 							}
@@ -1122,7 +1122,7 @@ namespace MyLittleWriter
 		{
 			// A negative \sl value means "exactly". For example, SetLineSpacing(240, true) writes
 			// \sl-240, and with false it writes \sl240.
-			string spacing = @"\sl" + (pExactly ? @"-" : @"") + pSpace.ToString();
+			string spacing = @"sl" + (pExactly ? @"-" : @"") + pSpace.ToString();
 			closeParagraph(spacing);
 		}
 		
@@ -1581,7 +1581,7 @@ namespace MyLittleWriter
 			catch (System.Net.WebException exc)
 			{
 				e.Number = -27;
-				e.Description = e.Description + @"\n" + exc.Message + @"\n";
+				e.Description = e.Description + "\n" + exc.Message + "\n";
 				return e.Number;
 			}
 		}
@@ -1892,7 +1892,8 @@ namespace MyLittleWriter
 			{
 				case "right": tableAlign = @"{\trqr}";
 					break;
-				case "center": tableAlign = @"{\trqc}";
+				case "center":
+				case "centered": tableAlign = @"{\trqc}";
 					break;
 				default: tableAlign = @"{\trqleft}";
 					break;
@@ -2146,7 +2147,8 @@ namespace MyLittleWriter
 				{
 					case "top": rowDef = rowDef + @"\clvertalt";
 						break;
-					case "center": rowDef = rowDef + @"\clvertalc";
+					case "center":
+					case "centered": rowDef = rowDef + @"\clvertalc";
 						break;
 					case "bottom": rowDef = rowDef + @"\clvertalb";
 						break;
@@ -2405,7 +2407,7 @@ namespace MyLittleWriter
 		/// <param name="pNumRestart">If true, page numbering will restart with this new section.</param>
 		public void NewSection(bool pNumRestart)
 		{
-			NewSection(pNumRestart, false);
+			NewSection(pNumRestart, landscape);
 		}
 
 		/// <summary>
@@ -2421,14 +2423,14 @@ namespace MyLittleWriter
 				spanText = @"";
 			}
 			// \sect ends the current section. \sectd then resets the section properties of the new
-			// one.
+			// one, and \pgnrestart restarts its page numbering.
 			body = body + @"\sect";
 			if (pNumRestart)
 			{
-				body = body + @"\sectd";
+				body = body + @"\sectd\pgnrestart";
 			}
 			// For landscape the width and height values are swapped, as in generatePageSetup.
-			body = body + (pLandscape ? @"\lndscpsxn" + paperHeight + @"\pghsxn" + paperWidth : @"\pgwsxn" + paperWidth + @"\pghsxn" + paperHeight);
+			body = body + (pLandscape ? @"\lndscpsxn\pgwsxn" + paperHeight + @"\pghsxn" + paperWidth : @"\pgwsxn" + paperWidth + @"\pghsxn" + paperHeight);
 		}
 
 		/// <summary>
@@ -2476,9 +2478,9 @@ namespace MyLittleWriter
 				spanText = @"";
 			}
 			body = body + @"\sect";
-			// \sbknone starts the next section without a break, and \sbkcol starts it at the next
-			// column.
-			body = body + (pNewPageFlag ? @"\sbknone" : @"\sbkcol");
+			// \sbkpage starts the next section on a new page, and \sbknone starts it without a
+			// break.
+			body = body + (pNewPageFlag ? @"\sbkpage" : @"\sbknone");
 			body = body + @"\cols" + pColCount.ToString();
 			// \colsx is the gap between columns in twips, 720 by default.
 			body = body + @"\colsx" + pSpaceBetweenCol.ToString();
@@ -2564,7 +2566,7 @@ namespace MyLittleWriter
 			catch (IOException exc)
 			{
 				e.Number = -30;
-				e.Description = e.Description + @"\n" + exc.Message + @"\n";
+				e.Description = e.Description + "\n" + exc.Message + "\n";
 				return e.Number;
 			}
 			return 1;
