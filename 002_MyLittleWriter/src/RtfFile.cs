@@ -1557,10 +1557,13 @@ namespace MyLittleWriter
 			// description. A signature mismatch returns -26.
 			try
 			{
-				System.Net.WebClient wc = new System.Net.WebClient();
-				Stream f = wc.OpenRead(fileName);
-				byte[] b = readAll(f, -1);
-				f.Close();
+				byte[] b;
+				using (System.Net.WebClient wc = new System.Net.WebClient())
+				using (Stream f = wc.OpenRead(fileName))
+				{
+					b = readAll(f, -1);
+					f.Close();
+				}
 				if (isValidImage(b, fType))
 				{
 					StringBuilder strOut = new StringBuilder();
