@@ -142,24 +142,43 @@ namespace mlw_sample
 				rtfFile.NewCell(7000);
 					rtfFile.AddHtml("<p><b>Billing Info</b>");
 					
-					rtfFile.AddHtml("<br><b>"+company+"</b>");
-					rtfFile.AddHtml("<br>Attn to "+fname+ " "+lname);
+					// The customer's own values go in with AddText, so that a tag or entity in them
+					// is kept as text rather than read as HTML.
+					rtfFile.AddHtml("<br><b>");
+					rtfFile.AddText(company);
+					rtfFile.AddHtml("</b>");
+					rtfFile.AddHtml("<br>Attn to ");
+					rtfFile.AddText(fname+ " "+lname);
 					// Empty address parts are skipped, and state and zip code are added to the
 					// city line rather than on lines of their own.
 					if(address1!="")
-						rtfFile.AddHtml("<br>"+address1);
+					{
+						rtfFile.AddHtml("<br>");
+						rtfFile.AddText(address1);
+					}
 					if (address2!="")
-						rtfFile.AddHtml("<br>"+address2);
+					{
+						rtfFile.AddHtml("<br>");
+						rtfFile.AddText(address2);
+					}
 					if (city!="")
-						rtfFile.AddHtml("<br>"+city);
+					{
+						rtfFile.AddHtml("<br>");
+						rtfFile.AddText(city);
+					}
 					if(state!="")
-						rtfFile.AddHtml(", "+state);
+						rtfFile.AddText(", "+state);
 					if (zipcode!="")
-						rtfFile.AddHtml(" "+zipcode);
+						rtfFile.AddText(" "+zipcode);
 					if (country!="")
-						rtfFile.AddHtml("<br>"+country);
-					rtfFile.AddHtml("<br>T: "+phone);
-					rtfFile.AddHtml("<br>F: "+fax);				
+					{
+						rtfFile.AddHtml("<br>");
+						rtfFile.AddText(country);
+					}
+					rtfFile.AddHtml("<br>T: ");
+					rtfFile.AddText(phone);
+					rtfFile.AddHtml("<br>F: ");
+					rtfFile.AddText(fax);				
 				// Vendor info
 				rtfFile.NewCell(3000);
 					rtfFile.AddHtml("<p><b>Vendor Info</b>");
@@ -305,8 +324,11 @@ namespace mlw_sample
 			// the SIGNATURE
 			//-------------------------------------------------------
 			rtfFile.AddHtml("<b>Date and signature : </b>....................................................................<br>");
-			rtfFile.AddHtml("<br><b>"+company+"</b>, ");
-			rtfFile.AddHtml("<br>"+fname+" "+lname);
+			rtfFile.AddHtml("<br><b>");
+			rtfFile.AddText(company);
+			rtfFile.AddHtml("</b>, ");
+			rtfFile.AddHtml("<br>");
+			rtfFile.AddText(fname+" "+lname);
 
 			// SaveToFile signals failure with a negative result; the library's error text is then
 			// shown to the user and the method returns false.
