@@ -903,9 +903,9 @@ namespace MyLittleWriter
 		/// <returns>A negative error number on failure.</returns>
 		public int SetFontProp(string pProp, bool pOn)
 		{
-			// The lookup table is built once and then shared through StaticTables.FirstTable. Keys
+			// The lookup table is built once and then shared through StaticTables.FontPropLookup. Keys
 			// must be lower case, because the lookup lower-cases pProp.
-			if (StaticTables.FirstTable == null)
+			if (StaticTables.FontPropLookup == null)
 			{
 				Hashtable fontpropLookup = new Hashtable(26, 0.5f); 
 				fontpropLookup.Add("bold", 0);  
@@ -920,12 +920,12 @@ namespace MyLittleWriter
 				fontpropLookup.Add("allcaps off", 9);  
 				fontpropLookup.Add("smallcaps", 10);  
 				fontpropLookup.Add("smallcaps off", 11);  
-				StaticTables.FirstTable = fontpropLookup;
+				StaticTables.FontPropLookup = fontpropLookup;
 			}
 			
 			string tmpProp;
 			string tmpVal;
-			object tmpIdx = StaticTables.FirstTable[pProp.ToLower()];
+			object tmpIdx = StaticTables.FontPropLookup[pProp.ToLower()];
 			
 			// A property that is not known, or a key missing from the table, sets error -11, and
 			// no text is flushed.
@@ -1147,7 +1147,7 @@ namespace MyLittleWriter
 		/// <param name="pHtml">A string containing your HTML.</param>
 		public void AddHtml(string pHtml)
 		{
-			if (StaticTables.SecondTable == null)
+			if (StaticTables.TagLookup == null)
 			{
 				Hashtable tagLookup = new Hashtable(88, 0.5f); 
 				tagLookup.Add("<b>", 0);  
@@ -1194,7 +1194,7 @@ namespace MyLittleWriter
 				tagLookup.Add("<li>", 41);  
 				tagLookup.Add("</li>", 42);  
 				
-				StaticTables.SecondTable = tagLookup;
+				StaticTables.TagLookup = tagLookup;
 			}
 			
 			// Tabs, newlines and runs of two or more whitespace characters are removed entirely,
@@ -1231,7 +1231,7 @@ namespace MyLittleWriter
 				int l = tmpHTMLC[i].Groups[0].Length - tmpHTMLC[i].Groups[1].Length;
 				tmpS = tmpS.Substring(a, l);
 				string tmpTag = tmpHTMLC[i].Groups[1].Value;
-				object tmpIdx = StaticTables.SecondTable[tmpTag.ToLower()];
+				object tmpIdx = StaticTables.TagLookup[tmpTag.ToLower()];
 				switch(tmpIdx == null ? -1 : (int)tmpIdx)
 				{
 					case 0: 

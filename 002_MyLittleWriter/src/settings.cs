@@ -2,8 +2,8 @@ using System.Collections;
 
 internal class StaticTables
 {
-    internal static Hashtable FirstTable;
-    internal static Hashtable SecondTable;
+    internal static Hashtable FontPropLookup;
+    internal static Hashtable TagLookup;
 }
 
 namespace MyLittleWriter
