@@ -973,18 +973,18 @@ namespace MyLittleWriter
 		public int SetFontProp(string pProp, int pSize)
 		{
 			string tmpProp;
-			string tmpVal;
+			string tmpPattern;
 			
 			switch(pProp.ToLower())
 			{
 				// The size is doubled into half-points for \fs. For example, 12 gives \fs24.
-				case "fontsize": tmpProp = @"\fs" + (pSize * 2); tmpVal = @"\\fs\d+ ";
+				case "fontsize": tmpProp = @"\fs" + (pSize * 2); tmpPattern = @"\\fs\d+ ";
 					break;
 				default:
 					e.Number = -11;
 					return e.Number;
 			}
-			appendText(tmpProp, tmpVal, true);
+			appendText(tmpProp, tmpPattern, true);
 			return 1;
 		}
 
@@ -997,20 +997,19 @@ namespace MyLittleWriter
 		public int SetFontProp(string pProp, string pValue)
 		{
 			string tmpProp;
-			string tmpVal;
+			string tmpPattern;
 			
 			switch(pProp.ToLower())
 			{
 				case "font": 
 				case "fontname": 
-					int tmpInt = storeFonts(pValue);
-					tmpProp = @"\f" + tmpInt; tmpVal = @"\\f\d+ "; 
+					tmpProp = @"\f" + storeFonts(pValue); tmpPattern = @"\\f\d+ "; 
 					break;
 				default:
 					e.Number = -11;
 					return e.Number;
 			}
-			appendText(tmpProp, tmpVal, true);
+			appendText(tmpProp, tmpPattern, true);
 			return 1;
 		}
 
@@ -1023,26 +1022,24 @@ namespace MyLittleWriter
 		public int SetFontProp(string pProp, Color pColor)
 		{
 			string tmpProp;
-			string tmpVal;
+			string tmpPattern;
 			
 			switch(pProp.ToLower())
 			{
 				case "color": 
 				case "fontcolor": 
-					int tmpInt = storeColors(pColor); 
 					// Colour indices come from storeColors, so they start at 1, and \cf0 stays the
 					// automatic colour.
-					tmpProp = @"\cf" + tmpInt; tmpVal = @"\\cf\d+ "; 
+					tmpProp = @"\cf" + storeColors(pColor); tmpPattern = @"\\cf\d+ "; 
 					break;
 				case "highlight": 
-					int tmpInt2 = storeColors(pColor); 
-					tmpProp = @"\highlight" + tmpInt2; tmpVal = @"\\highlight\d+ "; 
+					tmpProp = @"\highlight" + storeColors(pColor); tmpPattern = @"\\highlight\d+ "; 
 					break;
 				default:
 					e.Number = -11;
 					return e.Number;
 			}
-			appendText(tmpProp, tmpVal, true);
+			appendText(tmpProp, tmpPattern, true);
 			return 1;
 		}
 
