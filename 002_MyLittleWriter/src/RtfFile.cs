@@ -19,7 +19,7 @@ namespace MyLittleWriter
 		private int cellWidth = 0;
 		private string version = "1.0";
 		private string release = "$Revision: 1.18 $";
-		private int defaultLang = 1033;
+		private int defaultLang = (int)LID.en_US;
 		private int paperWidth = 11907;
 		private int paperHeight = 16840;
 		private bool landscape = false;
@@ -382,7 +382,7 @@ namespace MyLittleWriter
 			tmpInfo = tmpInfo + @"{\category " + category + @"}";
 			tmpInfo = tmpInfo + @"{\keywords " + keywords + @"}";
 			tmpInfo = tmpInfo + @"{\doccomm " + comment + @"}";
-			return tmpInfo = tmpInfo + @"}";
+			return tmpInfo + @"}";
 		}
 
 		/// <summary>
@@ -430,7 +430,7 @@ namespace MyLittleWriter
 				// its name.
 				tmpFont = tmpFont + @"{\f" + i + @"\fswiss " + fonts[i].ToString() + @";}";
 			}
-			return tmpFont = tmpFont + @"}";
+			return tmpFont + @"}";
 		}
 
 		/// <summary>
@@ -478,7 +478,7 @@ namespace MyLittleWriter
 					+ @"\green" + tmpColor.Green
 					+ @"\blue" + tmpColor.Blue + @";";
 			}
-			return tmpColors = tmpColors + @"}";
+			return tmpColors + @"}";
 		}
 
 		/// <summary>
@@ -658,7 +658,7 @@ namespace MyLittleWriter
 				tmpStyle = tmpStyle + @"{\listoverride\listid" + i.ToString() + @"\listoverridecount0\ls" + i.ToString() + @"}";
 			}
 
-			return tmpStyle = tmpStyle + @"}";
+			return tmpStyle + @"}";
 		}
 
 		/// <summary>
@@ -1129,13 +1129,12 @@ namespace MyLittleWriter
 		/// <param name="pTxt">A string containing the text.</param>
 		public void AddText(string pTxt)
 		{
-			string t = pTxt;
 			// Every whitespace character becomes a non-breaking space (\~), and a tab has already
 			// been turned into \~ before the \x09 replacement runs.
-			t = Regex.Replace(t, @"\s", @"\~");
-			t = Regex.Replace(t, @"\n", @"");
-			t = Regex.Replace(t, @"\x09", @"\tab");
-			spanText = spanText + randomCode(t);
+			string tmpTxt = Regex.Replace(pTxt, @"\s", @"\~");
+			tmpTxt = Regex.Replace(tmpTxt, @"\n", @"");
+			tmpTxt = Regex.Replace(tmpTxt, @"\x09", @"\tab");
+			spanText = spanText + randomCode(tmpTxt);
 		}
 
 		/// <summary>
@@ -1534,7 +1533,7 @@ namespace MyLittleWriter
 			return insertImageFromUrl(pURL, pFileType, pWidth, pHeight);
 		}
 
-		private int insertImageFromUrl(string fileName, string fileType, int width, int height)
+		private int insertImageFromUrl(string url, string fileType, int width, int height)
 		{
 			string fType;
 			switch(fileType.ToLower())
@@ -1556,7 +1555,7 @@ namespace MyLittleWriter
 			{
 				byte[] b;
 				using (System.Net.WebClient wc = new System.Net.WebClient())
-				using (Stream f = wc.OpenRead(fileName))
+				using (Stream f = wc.OpenRead(url))
 				{
 					b = readAll(f, -1);
 					f.Close();
