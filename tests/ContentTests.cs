@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 5, 7, 8, 9 and 10: fields, links, lists, tables, headers and footers.
+	/// Fields, links, lists, tables, headers and footers.
 	/// </summary>
 	public class ContentTests
 	{

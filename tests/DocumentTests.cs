@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 1, 3, 11 and 13: the document, its paragraphs and its page layout.
+	/// The document, its paragraphs and its page layout.
 	/// </summary>
 	public class DocumentTests
 	{

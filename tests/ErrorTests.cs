@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 12: each failure leaves its number and its message behind.
+	/// Each failure leaves its number and its message behind.
 	/// </summary>
 	public class ErrorTests
 	{

@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 2: styled text through SetFontProp.
+	/// Styled text through SetFontProp.
 	/// </summary>
 	public class FontPropTests
 	{

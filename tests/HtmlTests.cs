@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 4: AddHtml gives the same document as the matching AddText and SetFontProp calls.
+	/// AddHtml gives the same document as the matching AddText and SetFontProp calls.
 	/// </summary>
 	public class HtmlTests
 	{

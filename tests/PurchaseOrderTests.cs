@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 14: the purchase order, as Program.Main passes its values to SaveTo.
+	/// The purchase order, as Program.Main passes its values to SaveTo.
 	/// </summary>
 	public class PurchaseOrderTests
 	{
